@@ -38,4 +38,31 @@ public class LevelTests
         door.gameObject.SendMessage("OnTriggerEnter", new GameObject("Player").AddComponent<Collider>());
         Assert.Equal((true, 0f, true), (win.activeSelf, Time.timeScale, sound.isPlaying));
     }
+
+    [Fact]
+    public void DeathTrapFreezesTimeTurnsRedAndShowsTheRestartScreen()
+    {
+        Game.Load("Level 1");
+        GameObject pause = Game.Add<UI_Pause>("UI").gameObject;
+        DeathTrigger trap = Game.Add<DeathTrigger>("Spikes");
+        trap.gameObject.AddComponent<MeshRenderer>();
+        AudioSource sound = trap.gameObject.AddComponent<AudioSource>();
+        trap.gameObject.SendMessage("Start");
+        GameObject restart = (GameObject)Game.Get(trap, "ui2");
+        Assert.False(restart.activeSelf);
+
+        trap.gameObject.SendMessage("OnTriggerEnter", new GameObject("Player").AddComponent<Collider>());
+        Assert.Equal((0f, "Red", true), (Time.timeScale, trap.GetComponent<MeshRenderer>().material.name, sound.isPlaying));
+        Assert.Equal((true, false), (restart.activeSelf, pause.activeSelf));
+    }
+
+    [Fact]
+    public void TutorialTriggerTurnsRedWhenTouched()
+    {
+        Game.Load("Level 1");
+        TutorialTrigger sign = Game.Add<TutorialTrigger>("Tutorial");
+        sign.gameObject.AddComponent<MeshRenderer>();
+        sign.gameObject.SendMessage("OnTriggerEnter", new GameObject("Player").AddComponent<Collider>());
+        Assert.Equal("Red", sign.GetComponent<MeshRenderer>().material.name);
+    }
 }
