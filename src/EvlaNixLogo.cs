@@ -40,7 +40,7 @@ public class EvlaNixLogo : MonoBehaviour
         }
 
         //Completed EvlaNix Logo cutscene
-        if (!(video.isPlaying) & isPlaying == false)
+        if (!(video.isPlaying) & isPlaying != false)
         {
             //loads main menu scene on completion
             SceneManager.LoadScene(0);

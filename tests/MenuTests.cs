@@ -3,10 +3,27 @@ using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.Video;
 using Xunit;
 
 public class MenuTests
 {
+    [Fact]
+    public void LogoPlaysItsCutsceneThenLoadsTheMainMenu()
+    {
+        Game.Load("Logo");
+        GameObject logo = new GameObject("Logo");
+        VideoPlayer video = logo.AddComponent<VideoPlayer>();
+        AudioSource audio = logo.AddComponent<AudioSource>();
+        logo.AddComponent<EvlaNixLogo>();
+        logo.SendMessage("Start");
+        logo.SendMessage("Update");
+        Assert.Equal((true, true, "Logo"), (video.isPlaying, audio.isPlaying, SceneManager.GetActiveScene().name));
+        video.Stop();
+        logo.SendMessage("Update");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
     [Fact]
     public void MagicLoadsItsBuildIndexOnStart()
     {
