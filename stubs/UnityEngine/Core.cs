@@ -228,7 +228,6 @@ namespace UnityEngine
         public Vector3 up => Vector3.up;
         public Vector3 right => Vector3.right;
         public Vector3 forward => Vector3.forward;
-        public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
 
