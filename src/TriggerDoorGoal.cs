@@ -13,6 +13,12 @@ public class TriggerDoorGoal : MonoBehaviour
         obj.SetActive(true);
         Time.timeScale = 0f;
         audio.Play();
+        // As behind the death trap's restart screen, deactivated UI_Pause objects stop running
+        // Update, so Escape cannot unfreeze time behind this screen.
+        foreach (var ui in FindObjectsOfType<UI_Pause>())
+        {
+            ui.gameObject.SetActive(false);
+        }
         
     }
 }
