@@ -8,7 +8,7 @@ public class DeathTrigger : MonoBehaviour
 {
     private GameObject restartUI;
     [SerializeField] AudioSource sfx;
-    private GameObject ui2;
+    private GameObject restartScreen;
 
     Input input;
     Button button;
@@ -22,8 +22,8 @@ public class DeathTrigger : MonoBehaviour
         GameObject[] all = FindObjectsOfType<GameObject>();
         restartUI = Resources.Load("UI/UI_Restart") as GameObject;
         // The restart screen is created once per trap and kept hidden until the trap is touched.
-        ui2 = Instantiate(restartUI, Vector3.zero, Quaternion.identity);
-        ui2.SetActive(false);
+        restartScreen = Instantiate(restartUI, Vector3.zero, Quaternion.identity);
+        restartScreen.SetActive(false);
         
     }
 
@@ -36,7 +36,7 @@ public class DeathTrigger : MonoBehaviour
         mr.material = Resources.Load("Materials/Red") as Material;
         sfx.Play();
         
-        ui2.SetActive(true);
+        restartScreen.SetActive(true);
         // Deactivated UI_Pause objects stop running Update, so Escape cannot unfreeze time behind
         // the restart screen.
         disablePauseMenu();

@@ -48,7 +48,7 @@ public class LevelTests
         trap.gameObject.AddComponent<MeshRenderer>();
         AudioSource sound = trap.gameObject.AddComponent<AudioSource>();
         trap.gameObject.SendMessage("Start");
-        GameObject restart = (GameObject)Game.Get(trap, "ui2");
+        GameObject restart = (GameObject)Game.Get(trap, "restartScreen");
         Assert.False(restart.activeSelf);
 
         trap.gameObject.SendMessage("OnTriggerEnter", new GameObject("Player").AddComponent<Collider>());
