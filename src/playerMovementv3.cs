@@ -170,12 +170,12 @@ public class playerMovementv3 : MonoBehaviour
             }
 
             // Picks up the distance from the current position and last position
-            float distnace = Vector3.Distance(currentPosition, lastPosition);
+            float distance = Vector3.Distance(currentPosition, lastPosition);
 
             // When the distance between positions is extremely small (meaning no forces being applied on the player)
             // The player will stop adding force which causes objects that colliding with the player to react. Ex. Standing ontop of box but colliding with its edge > Box moves a little bit downward from the player weight > Player then drops.
             // To prevent this the player has to have more weight than the cube (for now).
-            if (distnace < 0.0001f && distnace > 0f && !canMove)
+            if (distance < 0.0001f && distance > 0f && !canMove)
             {
                 float[] arr = new float[3];
                 arr[0] = Mathf.Abs(velocity.x);
