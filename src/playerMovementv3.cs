@@ -244,10 +244,9 @@ public class playerMovementv3 : MonoBehaviour
 
         foreach (ContactPoint contact in collision.contacts)
         {
-            Vector3 force = contact.normal;
             // Unity's Vector3 == is a near-exact comparison, so only contacts aligned with the
             // floor axis count as ground. Sloped contacts fall to the side branch.
-            if (force == Normal)
+            if (contact.normal == Normal)
             {
                 grounded = true;
             }

@@ -290,9 +290,8 @@ public class playerMovementv4 : MonoBehaviour
 
         foreach (ContactPoint contact in collision.contacts)
         {
-            Vector3 force = contact.normal;
             // Unity's Vector3 == compares almost exactly, so sloped contacts are treated as sides.
-            if (force == Normal)
+            if (contact.normal == Normal)
             {
                 grounded = true;
             }
